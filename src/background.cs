@@ -17,7 +17,7 @@ public class background : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        offset += Time.deltaTime * control.vx;
+        offset += Time.deltaTime * control.HorizontalSpeed;
         // Past size, one frame is drawn exactly size back, then offset restarts at 0, so the
         // backdrop loops; any overshoot is dropped.
         if (offset > size)

@@ -12,8 +12,8 @@ public class boulder : MonoBehaviour
     {
         rb = this.GetComponent<Rigidbody>();
         rb.AddForce(-Vector3.forward*velocity,ForceMode.VelocityChange);
-        // Records the world speed at launch so Update applies only later changes in control.vx.
-        vtemp = control.vx;
+        // Records the world speed at launch so Update applies only later changes in control.HorizontalSpeed.
+        vtemp = control.HorizontalSpeed;
     }
 
     // Update is called once per frame
@@ -21,16 +21,16 @@ public class boulder : MonoBehaviour
     {
         w = 100.0f;
         this.transform.Rotate(-Vector3.right, w * Time.deltaTime);
-        // World speed changes become velocity deltas, e.g. vx rising 20 to 25 pushes 5 more along
+        // World speed changes become velocity deltas, e.g. HorizontalSpeed rising 20 to 25 pushes 5 more along
         // -z, keeping relative approach speed.
-        if (vtemp > control.vx)
+        if (vtemp > control.HorizontalSpeed)
         {
-            rb.AddForce(Vector3.forward * (vtemp - control.vx), ForceMode.VelocityChange);
-            vtemp = control.vx;
-        }else if(vtemp < control.vx)
+            rb.AddForce(Vector3.forward * (vtemp - control.HorizontalSpeed), ForceMode.VelocityChange);
+            vtemp = control.HorizontalSpeed;
+        }else if(vtemp < control.HorizontalSpeed)
         {
-            rb.AddForce(-Vector3.forward * (control.vx - vtemp), ForceMode.VelocityChange);
-            vtemp = control.vx;
+            rb.AddForce(-Vector3.forward * (control.HorizontalSpeed - vtemp), ForceMode.VelocityChange);
+            vtemp = control.HorizontalSpeed;
         }
     }
 

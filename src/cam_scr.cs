@@ -32,9 +32,9 @@ public class cam_scr : MonoBehaviour
             // reaches duration.
             this.transform.localPosition = Vector3.Lerp(transform.localPosition, dest, t / duration);
             this.transform.rotation = Quaternion.Lerp(this.transform.rotation, rot, t / duration);
-            // Early exit when t passes 1.5 - 0.025*vx: at vx 40 the dip lasts 0.5 s; below vx 20
+            // Early exit when t passes 1.5 - 0.025*HorizontalSpeed: at HorizontalSpeed 40 the dip lasts 0.5 s; below HorizontalSpeed 20
             // the limit exceeds duration, so it never triggers.
-            if (t > -0.025f*control.vx+ 1.5f)
+            if (t > -0.025f*control.HorizontalSpeed+ 1.5f)
             {
                 break;
             }

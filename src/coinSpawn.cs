@@ -62,8 +62,8 @@ public class coinSpawn : MonoBehaviour
                     {
                         break;
                     }
-                    // Delay shrinks as speed rises, e.g. vx 15 gives 0.1 s.
-                    yield return new WaitForSeconds(1.5f / (control.vx));
+                    // Delay shrinks as speed rises, e.g. HorizontalSpeed 15 gives 0.1 s.
+                    yield return new WaitForSeconds(1.5f / (control.HorizontalSpeed));
                 }
             }
 
@@ -75,14 +75,14 @@ public class coinSpawn : MonoBehaviour
         print(a * i * i + b * i + c);
     }
     /// <summary>
-    /// Parabola through (0,0), (span/2,max), (span,0), using the field coincount; e.g. vx 20, t 0.6
+    /// Parabola through (0,0), (span/2,max), (span,0), using the field coincount; e.g. HorizontalSpeed 20, AirTime 0.6
     /// gives span 12, dx 1, peak 5 at i=6.
     /// </summary>
     void calcArc()
     {
-        span = control.vx * control.t;
+        span = control.HorizontalSpeed * control.AirTime;
         dx = span / (coincount - 1);
-        dt = span / (coincount - 1)/control.vx;
+        dt = span / (coincount - 1)/control.HorizontalSpeed;
         Vector2 z0 = new Vector2(0.0f, 0.0f);
         Vector2 z1 = new Vector2(span / 2, max);
         Vector2 z2 = new Vector2(span, 0.0f);

@@ -138,8 +138,8 @@ public class player : MonoBehaviour {
   }
 
   void Update () {
-    // Gravity is global and reapplied every frame, so changes to control.g take effect at once.
-    Physics.gravity = new Vector3(0f, control.g, 0f);
+    // Gravity is global and reapplied every frame, so changes to control.Gravity take effect at once.
+    Physics.gravity = new Vector3(0f, control.Gravity, 0f);
     if (Input.touchCount > 0) {
       if (Input.GetTouch(0).phase == TouchPhase.Began) {
         init_pos = Input.GetTouch(0).position;
@@ -155,13 +155,13 @@ public class player : MonoBehaviour {
         if (hit.collider.CompareTag("prop") || hit.collider.CompareTag("entry")) {
           jump = true;
           anim.SetTrigger("jump");
-          rb.AddForce(Vector3.up * control.vy, ForceMode.VelocityChange);
+          rb.AddForce(Vector3.up * control.VerticalSpeed, ForceMode.VelocityChange);
           StartCoroutine("jumpBox");
         }
         else if (hit.collider.CompareTag("Ground") && hit.distance <= 1f) {
           jump = true;
           anim.SetTrigger("jump");
-          rb.AddForce(Vector3.up * control.vy, ForceMode.VelocityChange);
+          rb.AddForce(Vector3.up * control.VerticalSpeed, ForceMode.VelocityChange);
           StartCoroutine("jumpBox");
         }
       }
@@ -244,12 +244,12 @@ public class player : MonoBehaviour {
     RaycastHit hitFront;
     RaycastHit hitDiagonal;
     // Layer 8 ahead or diagonally below stretches the collider 4 deep forward. It is restored
-    // after the time to travel 5 units at the current speed, for example 0.5 s at vx 10.
+    // after the time to travel 5 units at the current speed, for example 0.5 s at HorizontalSpeed 10.
     if (Physics.Raycast(transform.position + new Vector3(0f, 0.2f, 0f), Vector3.forward, out hitFront, 4f, 1 << 8) ||
         Physics.Raycast(transform.position + new Vector3(0f, 0.1f, 0f), new Vector3(0f, -1f, 1f), out hitDiagonal, 4f, 1 << 8)) {
       GetComponent<BoxCollider>().size = new Vector3 (1f, 1.8f, 4f);
       GetComponent<BoxCollider>().center = new Vector3 (0f, 0.97f, 1.87f);
-      StartCoroutine(restoreBoxCol(5f/control.vx));
+      StartCoroutine(restoreBoxCol(5f/control.HorizontalSpeed));
     }
 
     if (Input.GetKeyDown(KeyCode.W)) {
@@ -291,10 +291,10 @@ public class player : MonoBehaviour {
   }
 
   IEnumerator fallfast() {
-    rb.AddForce(-Vector3.up * control.vy/2, ForceMode.VelocityChange);
+    rb.AddForce(-Vector3.up * control.VerticalSpeed/2, ForceMode.VelocityChange);
     anim.SetTrigger("roll");
-    // Waits for the time to fall from the current height to y = 1 at speed vy/2.
-    yield return new WaitForSeconds((transform.position.y - 1) / (control.vy/2f));
+    // Waits for the time to fall from the current height to y = 1 at speed VerticalSpeed/2.
+    yield return new WaitForSeconds((transform.position.y - 1) / (control.VerticalSpeed/2f));
 
     jump = false;
     fastfall = false;
@@ -348,8 +348,8 @@ public class player : MonoBehaviour {
     anim.SetTrigger("jump");
     float temp2 = airtime;
     airtime = 1.7f;
-    float temp = control.vx;
-    control.vx = 180f;
+    float temp = control.HorizontalSpeed;
+    control.HorizontalSpeed = 180f;
     StartCoroutine(boostEnv(temp));
     GetComponent<cloudsManager>().enabled = true;
     rb.AddForce(Vector3.up * 40f, ForceMode.VelocityChange);
@@ -359,7 +359,7 @@ public class player : MonoBehaviour {
     rb.useGravity = true;
     yield return new WaitForSeconds(0.7f);
 
-    control.vx = temp;
+    control.HorizontalSpeed = temp;
     airtime = temp2;
     control.boost = false;
   }
@@ -370,7 +370,7 @@ public class player : MonoBehaviour {
     scr.stopEnv();
     // Keeps the environment stopped until the boost speed has covered what remains of 205 units,
     // after subtracting the distance already covered at the previous speed since scr.t.
-    yield return new WaitForSeconds((205f - v0*(Time.time - scr.t))/control.vx);
+    yield return new WaitForSeconds((205f - v0*(Time.time - scr.t))/control.HorizontalSpeed);
     scr.startEnv();
   }
 

@@ -212,7 +212,7 @@ public class spawnProps : MonoBehaviour
 	/// </summary>
 	public IEnumerator envir()
 	{
-		// Waits one physics step before reading control.boost and control.vx.
+		// Waits one physics step before reading control.boost and control.HorizontalSpeed.
 		yield return new WaitForFixedUpdate();
 		// During boost the initial layout is skipped and only the refill loop runs.
 		if (!control.boost)
@@ -232,9 +232,9 @@ public class spawnProps : MonoBehaviour
 			// Four sections were just placed, which matches the refill threshold checked below.
 			control.env_counter = 4;
 			t = Time.time;
-			// Approximate travel time over 205 units at speed vx before the next check. For
-			// example, vx = 20 gives about 10 s.
-			yield return new WaitForSeconds(205 / control.vx);
+			// Approximate travel time over 205 units at speed HorizontalSpeed before the next check. For
+			// example, HorizontalSpeed = 20 gives about 10 s.
+			yield return new WaitForSeconds(205 / control.HorizontalSpeed);
 		}
 		while (true)
 		{
@@ -249,7 +249,7 @@ public class spawnProps : MonoBehaviour
 				temp.GetComponent<spawned>().control = control;
 				control.env_counter += 2;
 				t = Time.time;
-				yield return new WaitForSeconds(205 / control.vx);
+				yield return new WaitForSeconds(205 / control.HorizontalSpeed);
 			}
 			else
 			{
@@ -284,9 +284,9 @@ public class spawnProps : MonoBehaviour
 					ypos = 2.05f;
 					GameObject temp = Instantiate(platformLongEntry, new Vector3(lane * 3 - 3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
-					// The gap grows with speed times control.t. For example, vx = 20 and t = 0.5
+					// The gap grows with speed times control.AirTime. For example, HorizontalSpeed = 20 and AirTime = 0.5
 					// give 15 + 10 = 25 units.
-					zoffset += 15f + control.vx * control.t;
+					zoffset += 15f + control.HorizontalSpeed * control.AirTime;
 					temp = Instantiate(platformLongOpen, new Vector3(lane * 3 - 3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
 					if (lane == 0)
@@ -295,51 +295,51 @@ public class spawnProps : MonoBehaviour
 						// other lanes use 4.5.
 						ypos = 4.36f;
 						// Disks go in the two lanes other than the platform lane. Each pair is 15
-						// units apart, and each disk gets its own speed above vx so they stagger.
+						// units apart, and each disk gets its own speed above HorizontalSpeed so they stagger.
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 22;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 22;
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 20;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 20;
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 10;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 10;
 					}
 					else if (lane == 1)
 					{
 						ypos = 4.5f;
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 22;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 22;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 20;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 20;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 10;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 10;
 					}
 					else if (lane == 2)
 					{
 						ypos = 4.5f;
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 22;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 22;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 25), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 20;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 20;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 40), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 10;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 10;
 					}
 					// Resets the height after the disk heights above.
 					ypos = 2.05f;
@@ -348,14 +348,14 @@ public class spawnProps : MonoBehaviour
 					if (n != 2 && n != 5)
 					{
 						StartCoroutine(coin.spawn(5f, zoffset + 10, lane, true, 13));
-						zoffset += 13f + control.vx * control.t;
+						zoffset += 13f + control.HorizontalSpeed * control.AirTime;
 						temp = Instantiate(platformLongOpen, new Vector3(lane * 3 - 3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 						temp.GetComponent<spawned>().control = control;
 					}
 					n = UnityEngine.Random.Range(0, 6);  //short prop
 					if (n != 2 && n != 5)
 					{
-						zoffset += 13f + control.vx * control.t;
+						zoffset += 13f + control.HorizontalSpeed * control.AirTime;
 						ypos = 2.5f;
 						temp = Instantiate(woodenProp, new Vector3(lane * 3 - 3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 						temp.GetComponent<spawned>().control = control;
@@ -363,8 +363,8 @@ public class spawnProps : MonoBehaviour
 					}
 
 					// Wait time equals the pattern length plus 40 units, divided by speed. For
-					// example, zoffset 60 and vx 20 give 5 s.
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					// example, zoffset 60 and HorizontalSpeed 20 give 5 s.
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 1)  //tunnel entry + closed + tunnel exit
 				{
@@ -406,7 +406,7 @@ public class spawnProps : MonoBehaviour
 						temp = Instantiate(woodenProp, new Vector3(-3, ypos, transform.position.z + zoffset + 10), prop.transform.rotation);
 						temp.GetComponent<spawned>().control = control;
 					}
-					zoffset += 13 + control.vx * control.t;
+					zoffset += 13 + control.HorizontalSpeed * control.AirTime;
 					ypos = 2.05f;
 					temp = Instantiate(platformLongOpen, new Vector3(lane * 3 - 3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
@@ -417,7 +417,7 @@ public class spawnProps : MonoBehaviour
 					spawnUps(lane);
 					zoffset += 14;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 2)  //tunnel
 				{
@@ -449,7 +449,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 10;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 3)  //both all closed
 				{
@@ -475,7 +475,7 @@ public class spawnProps : MonoBehaviour
 					temp = Instantiate(platformLongClosedAll, new Vector3(0, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 4)  //split tunnel
 				{
@@ -518,7 +518,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 5;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 5)  //prop left+right
 				{
@@ -556,7 +556,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 5;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 6)  //closed right + closed left + either/or, and so on
 				{
@@ -589,7 +589,7 @@ public class spawnProps : MonoBehaviour
 					temp.GetComponent<spawned>().control = control;
 					temp = Instantiate(platformLongClosedLeft, new Vector3(3, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 
 				}
 				else if (n == 7)  //all closed with props
@@ -645,7 +645,7 @@ public class spawnProps : MonoBehaviour
 						}
 					}
 					zoffset += 10;
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 
 				}
 				else if (n == 8)  //split tunnel and tunnel left+right
@@ -670,7 +670,7 @@ public class spawnProps : MonoBehaviour
 					temp = Instantiate(platformLongOpen, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
 					// The speed-scaled gap widens the side-lane run, as in the other patterns.
-					zoffset += 13 + control.vx * control.t;
+					zoffset += 13 + control.HorizontalSpeed * control.AirTime;
 					temp = Instantiate(platformLongOpen, new Vector3(-3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					temp.GetComponent<spawned>().control = control;
 					temp = Instantiate(platformLongOpen, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
@@ -681,7 +681,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 5;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 9)  //wood combos
 				{
@@ -737,7 +737,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 3;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 10)  //left and right closed, one with low/high left/right wood (not same)
 				{
@@ -790,7 +790,7 @@ public class spawnProps : MonoBehaviour
 						temp.GetComponent<spawned>().control = control;
 					}
 					zoffset += 10;
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 11)  //rock and rolling disks
 				{
@@ -807,10 +807,10 @@ public class spawnProps : MonoBehaviour
 						// speeds.
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 14;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 14;
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						StartCoroutine(coin.spawn(2f, -7, 0, true, 13));  //coin - spawn dynamic movement
 					}
 					else if (n == 1)
@@ -820,10 +820,10 @@ public class spawnProps : MonoBehaviour
 						ypos = 4.5f;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						temp = Instantiate(disk, new Vector3(3, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 14;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 14;
 						StartCoroutine(coin.spawn(2f, -7, 1, true, 13));  //coin - spawn dynamic movement
 					}
 					else
@@ -833,14 +833,14 @@ public class spawnProps : MonoBehaviour
 						ypos = 4.5f;
 						temp = Instantiate(disk, new Vector3(-3, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 14;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 14;
 						temp = Instantiate(disk, new Vector3(0, ypos, transform.position.z + zoffset + 38), disk.transform.rotation);
 						temp.GetComponent<boulder>().control = control;
-						temp.GetComponent<boulder>().velocity = control.vx + 12;
+						temp.GetComponent<boulder>().velocity = control.HorizontalSpeed + 12;
 						StartCoroutine(coin.spawn(2f, -7, 2, true, 13));  //coin - spawn dynamic movement
 					}
 					zoffset += 10;
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 12)  //platform mid width variation
 				{
@@ -868,7 +868,7 @@ public class spawnProps : MonoBehaviour
 					tempp = Instantiate(platformLongClosedAll, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					tempp.GetComponent<spawned>().control = control;
 					// Speed-scaled gap before the second row.
-					zoffset += 13 + control.vx * control.t;
+					zoffset += 13 + control.HorizontalSpeed * control.AirTime;
 					tempp = Instantiate(platformLongClosedAll, new Vector3(0f, ypos, transform.position.z + zoffset), prop.transform.rotation);
 					tempp.GetComponent<spawned>().control = control;
 					// One side is closed and the other gets a high or low prop with coins.
@@ -914,7 +914,7 @@ public class spawnProps : MonoBehaviour
 						}
 					}
 					zoffset += 15;
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 				else if (n == 13)  //coins
 				{
@@ -927,7 +927,7 @@ public class spawnProps : MonoBehaviour
 					if (st == 1) zoffset += 8;
 					else zoffset -= 15;
 
-					yield return new WaitForSeconds((zoffset + 40) / control.vx);
+					yield return new WaitForSeconds((zoffset + 40) / control.HorizontalSpeed);
 				}
 			}
 			else
