@@ -42,11 +42,10 @@ public class player : MonoBehaviour {
           transform.position.z);
     }
 
-    // While entry is set, the offset's x term is the current x, not zero, so x is displaced by its
-    // own value each tick. The y term targets a height of 2.2.
+    // While entry is set, the offset moves only y, to a height of 2.2.
     if (entry) {
-      rb.MovePosition(transform.position + new Vector3(transform.position.x, 2.2f -
-            transform.position.y, transform.position.z));
+      rb.MovePosition(transform.position + new Vector3(0f, 2.2f -
+            transform.position.y, 0f));
     }
     control.player = transform.position;
   }
