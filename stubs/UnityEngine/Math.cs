@@ -45,7 +45,6 @@ namespace UnityEngine
         internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         internal float this[int i] => i == 0 ? x : i == 1 ? y : z;
         internal Vector3 With(int i, float v) => i == 0 ? new Vector3(v, y, z) : i == 1 ? new Vector3(x, v, z) : new Vector3(x, y, v);
-        public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
     }
 
     public struct Vector4
@@ -57,7 +56,7 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         internal static Quaternion AngleAxis(float degrees, Vector3 axis)

@@ -162,7 +162,7 @@ namespace UnityEngine
         public static void print(object message) => Console.WriteLine(message);
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component
     {
@@ -204,7 +204,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) => rotation = rotation * Quaternion.AngleAxis(angle, axis);
 
-        public void Rotate(Vector3 eulers, Space relativeTo) =>
-            rotation = relativeTo == Space.Self ? rotation * Quaternion.Euler(eulers) : Quaternion.Euler(eulers) * rotation;
+        /// <summary>Turns by eulers in the object's own axes.</summary>
+        public void Rotate(Vector3 eulers, Space relativeTo) => rotation = rotation * Quaternion.Euler(eulers);
     }
 }
