@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     /// <summary>A trigger enters the state of that name. The host declares, as the game's animator
     /// controller would, each clip's length, the float that sets its speed, and the messages it sends
-    /// to the object's scripts and when; a clip that ends returns to the entry state.</summary>
+    /// to the object's scripts and when; a clip that ends returns to the entry state, run.</summary>
     public class Animator : Component
     {
         internal sealed class Clip
@@ -19,7 +19,8 @@ namespace UnityEngine
         internal readonly Dictionary<string, Clip> clips = new Dictionary<string, Clip>();
         internal readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        internal string state = "run", entry = "run";
+        const string Entry = "run";
+        internal string state = Entry;
         float clipTime;
 
         public void SetTrigger(string name)
@@ -40,7 +41,7 @@ namespace UnityEngine
             clipTime += dt * (clip.speed != null && floats.TryGetValue(clip.speed, out float speed) ? speed : 1f);
             foreach (var (at, message) in clip.events)
                 if (from < at && at <= clipTime && state == playing) Engine.SendAll(gameObject, message);
-            if (clipTime >= clip.length && state == playing) SetTrigger(entry);
+            if (clipTime >= clip.length && state == playing) SetTrigger(Entry);
         }
     }
 
