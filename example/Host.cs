@@ -1,5 +1,5 @@
 // The start (see README.md): the example host runs the frames of the engine stand-in and plays the
-// commands of ../shared/JOBS.md, one a line, printing one line after each.
+// commands that README.md lists, one a line, printing one line after each.
 using System;
 using System.Globalization;
 using System.Linq;

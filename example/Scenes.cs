@@ -122,5 +122,6 @@ public static class Scenes
         Box(cleaner, 12, 20, 2).isTrigger = true;
         cleaner.AddComponent<clean>();
         Make("Background", y: 30, z: 400).AddComponent<background>().size = 300;
+        Make("Test", z: 60).AddComponent<test>();
     }
 }

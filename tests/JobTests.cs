@@ -1,4 +1,4 @@
-// One short test for each job of the game (../shared/JOBS.md), played as the example host plays it.
+// One short test for each job of the game, played as the example host plays it.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -268,9 +268,10 @@ public class JobTests : Play
     public void Test_script_moves_its_object_20_a_second_along_minus_z()
     {
         Game();
-        var box = new GameObject();
-        box.AddComponent<test>();
+        Transform box = Object.FindObjectsOfType<test>().Single().transform;
+        Assert.Equal("Test", box.name);
+        float z = box.position.z;
         Host.Run("wait 1");
-        Assert.Equal(-20f, box.transform.position.z, 1);
+        Assert.Equal(z - 20f, box.position.z, 1);
     }
 }
