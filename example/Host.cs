@@ -46,10 +46,10 @@ public static class Host
                 Input.key = null;
                 return null;
             case "swipe":
-                int at = Array.IndexOf(new[] { "up", "down", "left", "right" }, argument);
-                if (at < 0) return "swipes are up, down, left and right";
+                int at = Array.IndexOf(new[] { "up", "down", "left", "right", "none" }, argument);
+                if (at < 0) return "swipes are up, down, left, right and none (a tap)";
                 var start = new Vector2(400, 400);
-                Vector2 end = start + new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(-1, 0), new Vector2(1, 0) }[at] * 150;
+                Vector2 end = start + new[] { new Vector2(0, 1), new Vector2(0, -1), new Vector2(-1, 0), new Vector2(1, 0), new Vector2(0, 0) }[at] * 150;
                 foreach (var (phase, position) in new[] { (TouchPhase.Began, start), (TouchPhase.Moved, end), (TouchPhase.Ended, end) })
                 {
                     Input.touches = new[] { new Touch { phase = phase, position = position } };

@@ -69,7 +69,7 @@ public class player : MonoBehaviour {
   /// <summary>
   /// Returns whether the swipe from init_pos to input has an angle (0..360, counterclockwise from
   /// +x) inside [min,max] and is at least length long. With flag set it instead returns true
-  /// outside [min,max] and ignores length.
+  /// outside [min,max], also only for a swipe at least length long.
   /// </summary>
   private bool angle(Vector2 input, float min, float max, float length, bool flag=false) {
     float angle = Vector2.Angle((input-init_pos).normalized, new Vector2(1,0));
@@ -79,7 +79,7 @@ public class player : MonoBehaviour {
     }
 
     if (flag) {
-      if (angle < min || angle > max) {
+      if ((angle < min || angle > max) && (input-init_pos).magnitude >= length) {
         return true;
       }
     }
@@ -251,7 +251,7 @@ public class player : MonoBehaviour {
       StartCoroutine(restoreBoxCol(5f/control.HorizontalSpeed));
     }
 
-    if (Input.GetKeyDown(KeyCode.W)) {
+    if (Input.GetKeyDown(KeyCode.W) && !control.boost) {
       control.boost = true;
       StartCoroutine(boost());
     }
@@ -380,9 +380,9 @@ public class player : MonoBehaviour {
     }
     else if (col.gameObject.CompareTag("boost")) {
       control.score += 500;
+      if (!control.boost) StartCoroutine(boost());
       control.boost = true;
       Destroy(col.gameObject);
-      StartCoroutine(boost());
     }
     else if (col.gameObject.CompareTag("entry")) {
       entry = true;

@@ -163,6 +163,9 @@ public class JobTests : Play
         Host.Run("key A");
         Host.Run("wait 0.3");
         Assert.Equal(-3f, At.x, 3);
+        Host.Run("swipe none");
+        Host.Run("wait 0.3");
+        Assert.Equal(-3f, At.x, 3);
         Host.Run("key A");
         Assert.Equal(1, control.damaged);
         Put(spawner.platformLongOpen, 0, 2.05f, 0);
@@ -199,6 +202,7 @@ public class JobTests : Play
         Assert.Equal(500, control.score);
         Assert.True(control.boost);
         Assert.InRange(control.HorizontalSpeed, 180f, 181f);
+        Host.Run("key W");
         Assert.True(At.y > 5);
         Assert.True(Object.FindObjectsOfType<GameObject>().Count(g => g.name.StartsWith("Cloud")) >= 3);
         Host.Run("wait 0.7");
@@ -210,6 +214,8 @@ public class JobTests : Play
         Assert.True(control.HorizontalSpeed < 21);
         Assert.DoesNotContain(Object.FindObjectsOfType<GameObject>(), g => g.name.StartsWith("Cloud"));
         Assert.True(spawner.t > laid + 2);
+        Host.Run("wait 0.5");
+        Assert.True(control.HorizontalSpeed < 21);
     }
 
     [Fact]
