@@ -70,9 +70,7 @@ public class cloudsManager : MonoBehaviour
                 obj.transform.Translate(-Vector3.forward * speed);
                 if (obj.transform.position.z < this.transform.position.z-5.0f)
                 {
-                    // Respawn uses xyz plus offsets in x and z, not this transform's position, and
-                    // sits 1 to 2 above it rather than 8 to 12.
-                    obj.transform.position = xyz + new Vector3(Random.Range(-10f, 10f), Random.Range(transform.position.y + 1.0f, transform.position.y + 2.0f), Random.Range(-1f, 8f));
+                    obj.transform.position = transform.position + xyz + new Vector3(Random.Range(-10f, 10f), Random.Range(8.0f, 12.0f), Random.Range(-1f, 8f));
                 }
             }
         }

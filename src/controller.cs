@@ -93,7 +93,7 @@ public class controller : MonoBehaviour
         if (Physics.Raycast(player + new Vector3(0f, 0.25f, 0f), Vector3.down, out hitdown, 8f))
         {
             if(hitdown.distance > 0.25f)
-                player = new Vector3(player.x,player.y - hitdown.distance,player.z);
+                player = new Vector3(player.x,player.y + 0.25f - hitdown.distance,player.z);
         }
         // Turns off collisions for bodies up to 10 units ahead, except the player, the gorilla and
         // pickups.
