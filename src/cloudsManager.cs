@@ -21,7 +21,7 @@ public class cloudsManager : MonoBehaviour
         control = GameObject.FindGameObjectWithTag("control").GetComponent<controller>();
         up = true;
         // Int overload excludes the upper bound, so max+1 makes max inclusive.
-        count =(int)Random.Range(min, max+1);
+        count =Random.Range(min, max+1);
         for(int i=0;i< count; i++)
         {
             Vector3 temp_xyz = new Vector3(Random.Range(-10f, 10f), Random.Range(transform.position.y + 8.0f, transform.position.y + 12.0f),Random.Range(-1f, 8f));
@@ -30,11 +30,11 @@ public class cloudsManager : MonoBehaviour
             float k = Random.Range(0, 2);
             if (k == 0)
             {
-                temp = (GameObject)Instantiate(cloud, transform.position + temp_xyz, cloud.transform.rotation);
+                temp = Instantiate(cloud, transform.position + temp_xyz, cloud.transform.rotation);
             }
             else
             {
-                temp = (GameObject)Instantiate(cloud2, transform.position + temp_xyz, cloud2.transform.rotation);
+                temp = Instantiate(cloud2, transform.position + temp_xyz, cloud2.transform.rotation);
             }
             if (temp != null)
             {

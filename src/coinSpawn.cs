@@ -39,7 +39,7 @@ public class coinSpawn : MonoBehaviour
                     // Recomputed per coin, so a speed change mid-arc alters spacing and length.
                     calcArc();
                     // Lanes 0, 1, 2 map to x of -3, 0, 3.
-                    GameObject temp = (GameObject)Instantiate(coin, new Vector3(lane * 3.0f - 3.0f, min + (a * i * i + b * i) + c, transform.position.z + offset), coin.transform.rotation);
+                    GameObject temp = Instantiate(coin, new Vector3(lane * 3.0f - 3.0f, min + (a * i * i + b * i) + c, transform.position.z + offset), coin.transform.rotation);
                     temp.GetComponent<spawned>().control = control;
                     i += dx;
                     // Float accumulation of dx can end the arc one coin early.
@@ -55,7 +55,7 @@ public class coinSpawn : MonoBehaviour
             {
                 while (true)
                 {
-                    GameObject temp = (GameObject)Instantiate(coin, new Vector3(lane * 3.0f - 3.0f, min, transform.position.z + offset), coin.transform.rotation);
+                    GameObject temp = Instantiate(coin, new Vector3(lane * 3.0f - 3.0f, min, transform.position.z + offset), coin.transform.rotation);
                     temp.GetComponent<spawned>().control = control;
                     i += 1;
                     if (i >= coincount)

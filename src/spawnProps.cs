@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine;
 
 /// <summary>
 /// Builds the three-lane track in front of this object. Lane indices 0, 1 and 2 map to x = -3, 0
