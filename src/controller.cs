@@ -83,8 +83,8 @@ public class controller : MonoBehaviour
             yield break;
         input_gate = true;
         StopCoroutine("speedUp");
-        GameObject[] arrr = GameObject.FindGameObjectsWithTag("disk");
-        foreach (GameObject obj in arrr)
+        GameObject[] disks = GameObject.FindGameObjectsWithTag("disk");
+        foreach (GameObject obj in disks)
             obj.GetComponent<boulder>().pathClear();
         //target adjustment
         RaycastHit hitdown;
@@ -97,13 +97,13 @@ public class controller : MonoBehaviour
         }
         // Turns off collisions for bodies up to 10 units ahead, except the player, the gorilla and
         // pickups.
-        RaycastHit[] hit8 = Physics.RaycastAll(player + new Vector3(0, 1.5f, -1), Vector3.forward, 10f);
-        foreach (RaycastHit obj in hit8)
+        RaycastHit[] hitsAhead = Physics.RaycastAll(player + new Vector3(0, 1.5f, -1), Vector3.forward, 10f);
+        foreach (RaycastHit obj in hitsAhead)
             if (!obj.collider.CompareTag("Player") && !obj.collider.CompareTag("gorilla") && !obj.collider.CompareTag("coin") && !obj.collider.CompareTag("magnet") && !obj.collider.CompareTag("boost") && obj.collider.gameObject.GetComponent<Rigidbody>() != null)
                 obj.collider.gameObject.GetComponent<Rigidbody>().detectCollisions = false;
         // Checks for something within 8 units ahead, 1 unit above the stored position.
-        bool gate1 = Physics.Raycast(player + new Vector3(0f, 1f, 0f), Vector3.forward, out RaycastHit hit, 8f);
-        GameObject temp =  GameObject.FindGameObjectWithTag("Player");
+        bool somethingAhead = Physics.Raycast(player + new Vector3(0f, 1f, 0f), Vector3.forward, out RaycastHit hit, 8f);
+        GameObject playerObject =  GameObject.FindGameObjectWithTag("Player");
         GameObject harambe = new GameObject();
         GameObject[] arr = FindObjectsOfType<GameObject>();
         
@@ -114,8 +114,8 @@ public class controller : MonoBehaviour
             scr.stopLane();
             scr.enabled = false;
             HorizontalSpeed = 0.0001f;
-            temp.GetComponent<Animator>().SetTrigger("fear");
-            if (gate1 && !hit.collider.CompareTag("coin") && !hit.collider.CompareTag("magnet") && !hit.collider.CompareTag("boost"))
+            playerObject.GetComponent<Animator>().SetTrigger("fear");
+            if (somethingAhead && !hit.collider.CompareTag("coin") && !hit.collider.CompareTag("magnet") && !hit.collider.CompareTag("boost"))
             {
                 // Exact float compares: only x of exactly 3 or 0 picks these branches. Any other x
                 // spawns to the right.
@@ -126,7 +126,7 @@ public class controller : MonoBehaviour
                 }
                 else if (player.x == 0f)
                 {
-                    if (Physics.Raycast(player + new Vector3(0f, 1f, 0f), Vector3.right, out RaycastHit hit5, 8f))
+                    if (Physics.Raycast(player + new Vector3(0f, 1f, 0f), Vector3.right, out _, 8f))
                     {
                         print("2");
                         harambe = Instantiate(gorilla, player + new Vector3(-3f, 0f, 3f),Quaternion.Euler(0,90,0));
@@ -164,7 +164,7 @@ public class controller : MonoBehaviour
             yield return new WaitForSeconds(1.7f);
         }
         else{
-            temp.GetComponent<Animator>().SetTrigger("dmgFront");
+            playerObject.GetComponent<Animator>().SetTrigger("dmgFront");
             // A negative speed pushes the player back for 1 s before stopping.
             HorizontalSpeed = -15f;
             spawnProps scr = GameObject.FindGameObjectWithTag("spawner").GetComponent<spawnProps>();
