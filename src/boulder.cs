@@ -5,7 +5,7 @@ public class boulder : MonoBehaviour
     public controller control;
     Rigidbody rb;
     public float velocity;
-    float vtemp = 0;
+    float appliedSpeed = 0;
     float w;
     // Start is called before the first frame update
     void Start()
@@ -13,7 +13,7 @@ public class boulder : MonoBehaviour
         rb = this.GetComponent<Rigidbody>();
         rb.AddForce(-Vector3.forward*velocity,ForceMode.VelocityChange);
         // Records the world speed at launch so Update applies only later changes in control.HorizontalSpeed.
-        vtemp = control.HorizontalSpeed;
+        appliedSpeed = control.HorizontalSpeed;
     }
 
     // Update is called once per frame
@@ -23,14 +23,14 @@ public class boulder : MonoBehaviour
         this.transform.Rotate(-Vector3.right, w * Time.deltaTime);
         // World speed changes become velocity deltas, e.g. HorizontalSpeed rising 20 to 25 pushes 5 more along
         // -z, keeping relative approach speed.
-        if (vtemp > control.HorizontalSpeed)
+        if (appliedSpeed > control.HorizontalSpeed)
         {
-            rb.AddForce(Vector3.forward * (vtemp - control.HorizontalSpeed), ForceMode.VelocityChange);
-            vtemp = control.HorizontalSpeed;
-        }else if(vtemp < control.HorizontalSpeed)
+            rb.AddForce(Vector3.forward * (appliedSpeed - control.HorizontalSpeed), ForceMode.VelocityChange);
+            appliedSpeed = control.HorizontalSpeed;
+        }else if(appliedSpeed < control.HorizontalSpeed)
         {
-            rb.AddForce(-Vector3.forward * (control.HorizontalSpeed - vtemp), ForceMode.VelocityChange);
-            vtemp = control.HorizontalSpeed;
+            rb.AddForce(-Vector3.forward * (control.HorizontalSpeed - appliedSpeed), ForceMode.VelocityChange);
+            appliedSpeed = control.HorizontalSpeed;
         }
     }
 

@@ -345,11 +345,11 @@ public class player : MonoBehaviour {
   IEnumerator boost() {
     jump = true;
     anim.SetTrigger("jump");
-    float temp2 = airtime;
+    float savedAirtime = airtime;
     airtime = 1.7f;
-    float temp = control.HorizontalSpeed;
+    float savedSpeed = control.HorizontalSpeed;
     control.HorizontalSpeed = 180f;
-    StartCoroutine(boostEnv(temp));
+    StartCoroutine(boostEnv(savedSpeed));
     GetComponent<cloudsManager>().enabled = true;
     rb.AddForce(Vector3.up * 40f, ForceMode.VelocityChange);
     yield return new WaitForSeconds(0.7f);
@@ -358,8 +358,8 @@ public class player : MonoBehaviour {
     rb.useGravity = true;
     yield return new WaitForSeconds(0.7f);
 
-    control.HorizontalSpeed = temp;
-    airtime = temp2;
+    control.HorizontalSpeed = savedSpeed;
+    airtime = savedAirtime;
     control.boost = false;
   }
 
