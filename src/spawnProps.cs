@@ -862,20 +862,20 @@ public class spawnProps : MonoBehaviour
 					}
 					zoffset += 5;
 					ypos = 2.05f;
-					GameObject tempp = Instantiate(platformLongClosedAll, new Vector3(-3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
-					tempp.GetComponent<spawned>().control = control;
-					tempp = Instantiate(platformLongClosedAll, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
-					tempp.GetComponent<spawned>().control = control;
+					GameObject closedPlatform = Instantiate(platformLongClosedAll, new Vector3(-3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
+					closedPlatform.GetComponent<spawned>().control = control;
+					closedPlatform = Instantiate(platformLongClosedAll, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
+					closedPlatform.GetComponent<spawned>().control = control;
 					// Speed-scaled gap before the second row.
 					zoffset += 13 + control.HorizontalSpeed * control.AirTime;
-					tempp = Instantiate(platformLongClosedAll, new Vector3(0f, ypos, transform.position.z + zoffset), prop.transform.rotation);
-					tempp.GetComponent<spawned>().control = control;
+					closedPlatform = Instantiate(platformLongClosedAll, new Vector3(0f, ypos, transform.position.z + zoffset), prop.transform.rotation);
+					closedPlatform.GetComponent<spawned>().control = control;
 					// One side is closed and the other gets a high or low prop with coins.
 					n = UnityEngine.Random.Range(0, 2);
 					if (n == 0)
 					{
-						tempp = Instantiate(platformLongClosedAll, new Vector3(-3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
-						tempp.GetComponent<spawned>().control = control;
+						closedPlatform = Instantiate(platformLongClosedAll, new Vector3(-3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
+						closedPlatform.GetComponent<spawned>().control = control;
 						n = UnityEngine.Random.Range(0, 2);
 						if (n == 0)
 						{
@@ -894,8 +894,8 @@ public class spawnProps : MonoBehaviour
 					}
 					else  //1
 					{
-						tempp = Instantiate(platformLongClosedAll, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
-						tempp.GetComponent<spawned>().control = control;
+						closedPlatform = Instantiate(platformLongClosedAll, new Vector3(3f, ypos, transform.position.z + zoffset), prop.transform.rotation);
+						closedPlatform.GetComponent<spawned>().control = control;
 						n = UnityEngine.Random.Range(0, 2);
 						if (n == 0)
 						{
